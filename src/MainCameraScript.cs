@@ -27,6 +27,7 @@ public class MainCameraScript : MonoBehaviour {
 
     public void setCameraType(CameraEnum newcameratype) {
         cameraenum = newcameratype;
+        player.GetComponent<ShipScript>().setCockpitMeshEnabled(isShowCockpitMesh());
         if (cameraenum == CameraEnum.CAMERA_AUTOPILOT) {
             startAutopilotCamera();
         }

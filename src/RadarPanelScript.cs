@@ -140,7 +140,7 @@ public class RadarPanelScript : MonoBehaviour
                     {
                         ((Image)shippip.GetComponent<Image>()).color = Color.grey;
                     }
-                    if (shipscript.alignment == Alignment.ALIGN_PLAYER)
+                    if (shipscript.alignment == Alignment.ALIGN_FRIENDLY)
                     {
                         Color color = new Color();
                         color.r = 0;

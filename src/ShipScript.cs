@@ -314,7 +314,7 @@ public class ShipScript : MonoBehaviour {
     public void applydamange(Vector3 location, int damageamonunt, GameObject firedby) {
         // Friendly fire needs firedby to carry a ShipScript, and commqueue must have been found at
         // Start.
-        if (alignment == Alignment.FRIENDLY && firedby != null && firedby.GetComponent<ShipScript>().isPlayer) {
+        if (alignment == Alignment.ALIGN_FRIENDLY && firedby != null && firedby.GetComponent<ShipScript>().isPlayer) {
             CommLine l = this.comms.getFriendlyFireLine();
             l.alignment = this.alignment;
             l.speaker = getPilotOrShipName();
@@ -326,17 +326,17 @@ public class ShipScript : MonoBehaviour {
         unitvector_damange.Normalize();
         int damagelefttoarmor = applyDamageToShields(unitvector_damange, damageamonunt);
 
-        // Shield overflow only gates the armour step. Armour and core each take the full
-        // damageamonunt, not the overflow amount.
+        // Only what the shield did not absorb reaches the armour, and only what the armour did not
+        // absorb reaches the core.
         if (damagelefttoarmor > 0) {
-            int damagelefttocore = applyDamageToArmor(unitvector_damange, damageamonunt);
+            int damagelefttocore = applyDamageToArmor(unitvector_damange, damagelefttoarmor);
             AudioSource.PlayClipAtPoint(armorsound, this.transform.position);
 
             // Damage applied to core
             if (damagelefttocore > 0) {
                 // Destruction needs the core driven below zero. Landing on exactly 0 leaves the
                 // ship alive.
-                if (applyDamageToCore(unitvector_damange, damageamonunt) > 0) {
+                if (applyDamageToCore(unitvector_damange, damagelefttocore) > 0) {
                     doSelfDestruction(firedby, this.force_eject);
                 }
             }
@@ -570,7 +570,7 @@ public class ShipScript : MonoBehaviour {
         float adjusted_rotation_x = adjustDesiredAngVelocity(desired_rotation_x, current_rotation_y, ang_accel);
         float adjusted_rotation_y = adjustDesiredAngVelocity(desired_rotation_y, current_rotation_x, ang_accel);
 
-        myrigidbody.angularVelocity = transform.right * adjusted_rotation_y + transform.up * adjusted_rotation_x + transform.forward * adjusted_rotation_z;
+        myrigidbody.angularVelocity = transform.right * adjusted_rotation_x + transform.up * adjusted_rotation_y + transform.forward * adjusted_rotation_z;
 
     }
 

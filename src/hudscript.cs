@@ -448,7 +448,7 @@ public class hudscript : MonoBehaviour
             {
                 image.color = Color.gray;
             }
-            if (targetscript.alignment == Alignment.ALIGN_PLAYER)
+            if (targetscript.alignment == Alignment.ALIGN_FRIENDLY)
             {
                 if (targetscript.isCapShip)
                 {
@@ -540,7 +540,7 @@ public class hudscript : MonoBehaviour
             {
                 videoobackground.GetComponent<RawImage>().color = Color.red;
             }
-            if (commline.alignment == Alignment.ALIGN_PLAYER)
+            if (commline.alignment == Alignment.ALIGN_FRIENDLY)
             {
                 videoobackground.GetComponent<RawImage>().color = Color.blue;
             }
