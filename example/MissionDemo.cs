@@ -158,7 +158,7 @@ public class MissionDemo
         // The HUD brackets the renderer on the first child.
         GameObject model = child(o, "model");
         model.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, Vector3.one * 10) };
-        model.AddComponent<MeshRenderer>();
+        model.AddComponent<Renderer>();
         o.AddComponent<MeshFilter>().mesh = model.GetComponent<MeshFilter>().mesh;
         o.AddComponent<Rigidbody>();
         o.AddComponent<AudioSource>().clip = clip("afterburner", 10);

@@ -40,7 +40,6 @@ public abstract class Play
     protected GameObject hudpart(string name) => demo.hud.transform.Find(name).gameObject;
     protected static int count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
     protected static GameObject[] tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
-    protected static T find<T>() where T : Component => tagged("Untagged").Concat(tagged("ship")).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 
     protected static void near(float expected, float actual, float tolerance = 0.01f) =>
         Assert.InRange(actual, expected - tolerance, expected + tolerance);

@@ -40,8 +40,6 @@ namespace UnityEngine
         public Bounds bounds => GetComponent<MeshFilter>().mesh.bounds.world(transform);
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class Sprite : Object { }
 
     public class AudioClip : Object

@@ -132,7 +132,7 @@ namespace UnityEngine
         internal bool started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         internal override bool gone => destroyed || gameObject is null || gameObject.destroyed;
 
