@@ -10,7 +10,7 @@ public class FlightTests : Play
         run();
         game.onThrottleEvent(value(1f));
         run(0.2f);
-        game.onThrottleEvent(new UnityEngine.InputSystem.InputAction.CallbackContext(UnityEngine.InputSystem.InputActionPhase.Canceled, 0f));
+        game.onThrottleEvent(release);
         // Ten steps of 5 each; the 50/s acceleration needs a second to reach it.
         Assert.Equal(50, player.getSetVelocity());
         Assert.InRange(player.getActualVelocity(), 9, 11);
