@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -32,16 +31,9 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original)
         {
-            Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-            GameObject copy = original.copy(copies);
+            GameObject copy = original.copy();
             copy.name = original.name + "(Clone)";
             copy.inscene = true;
-            // References inside the copied hierarchy point at the copies, as in Unity.
-            foreach (Component c in copies.Values.OfType<Component>())
-                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (f.GetValue(c) is Object o && copies.TryGetValue(o, out Object mapped))
-                            f.SetValue(c, mapped);
             return copy;
         }
 
@@ -99,11 +91,9 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string t) =>
             Engine.scene().Where(g => g.tag == t && g.activeInHierarchy).ToArray();
 
-        internal GameObject copy(Dictionary<Object, Object> copies)
+        internal GameObject copy()
         {
             GameObject go = new GameObject(name, false) { tag = tag, activeSelf = activeSelf };
-            copies[this] = go;
-            copies[transform] = go.transform;
             go.transform.localPosition = transform.localPosition;
             go.transform.localRotation = transform.localRotation;
             go.transform.localScale = transform.localScale;
@@ -112,10 +102,9 @@ namespace UnityEngine
                 Component n = c.copy();
                 n.gameObject = go;
                 go.components.Add(n);
-                copies[c] = n;
             }
             foreach (Transform child in transform.children)
-                child.gameObject.copy(copies).transform.SetParent(go.transform, false);
+                child.gameObject.copy().transform.SetParent(go.transform, false);
             return go;
         }
 
@@ -153,7 +142,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour { }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component, IEnumerable
     {
@@ -200,9 +189,10 @@ namespace UnityEngine
         public Transform Find(string childname) => children.FirstOrDefault(c => c.name == childname);
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
+        // Turns about the world axes.
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
-            rotation = relativeTo == Space.World ? Quaternion.Euler(eulers) * rotation : rotation * Quaternion.Euler(eulers);
+            rotation = Quaternion.Euler(eulers) * rotation;
         }
 
         public void LookAt(Transform target, Vector3 worldUp)
