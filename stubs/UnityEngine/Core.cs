@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object x ? this == x : o == null && gone;
         public override int GetHashCode() => id;
-        public override string ToString() => name;
 
         public static GameObject Instantiate(GameObject original)
         {

@@ -39,7 +39,6 @@ namespace UnityEngine.Playables
     public class PlayableBehaviour
     {
         public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
-        public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
         public virtual void ProcessFrame(Playable playable, FrameData info, object playerData) { }
     }
 
@@ -74,8 +73,8 @@ namespace UnityEngine.Playables
         public abstract Playable CreatePlayable(PlayableGraph graph, GameObject owner);
     }
 
-    // Plays its timeline from Start: each frame the time advances, clip behaviours are played or
-    // paused as the time enters or leaves their clip, and each track mixer processes the frame.
+    // Plays its timeline from Start: each frame the time advances, a clip's behaviour is played as
+    // the time enters its clip, and each track mixer processes the frame.
     public class PlayableDirector : Behaviour
     {
         public PlayableAsset playableAsset;
@@ -102,8 +101,6 @@ namespace UnityEngine.Playables
         public void Stop()
         {
             if (tracks == null) return;
-            foreach (Playable clip in tracks.SelectMany(t => t.mixer.node.inputs))
-                if (clip.node.playing) pause(clip);
             tracks = null;
             stopped?.Invoke(this);
         }
@@ -124,17 +121,11 @@ namespace UnityEngine.Playables
                         clip.node.playing = true;
                         clip.node.behaviour.OnBehaviourPlay(clip, new FrameData());
                     }
-                    else if (!inside && clip.node.playing) pause(clip);
+                    else if (!inside) clip.node.playing = false;
                 }
                 mixer.node.behaviour.ProcessFrame(mixer, new FrameData(), null);
             }
             if (time >= ((TimelineAsset)playableAsset).tracks.SelectMany(t => t.GetClips()).Max(c => c.start + c.duration)) Stop();
-        }
-
-        static void pause(Playable clip)
-        {
-            clip.node.playing = false;
-            clip.node.behaviour.OnBehaviourPause(clip, new FrameData());
         }
     }
 }
