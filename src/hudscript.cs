@@ -294,6 +294,7 @@ public class hudscript : MonoBehaviour
         updateMissileInfo(playerscript.getCurrentMissileDisplayInfo());
         velocityactual_text.text = "Vel: " + playerscript.getActualVelocity().ToString();
         velocityset_text.text = "Set: " + playerscript.getSetVelocity().ToString();
+        decoytext.text = "Decoys: " + playerscript.getNumDecoysRemaining().ToString();
 
         // Distance is truncated to whole units for display.
         NextNavInfo navinfo = mission.getNextNavInfo();

@@ -22,6 +22,7 @@ public class HudTests : Play
         Assert.Equal("Dart\n Ammo: 2", text("missiletext"));
         Assert.Equal("Set: 0", text("speedsettext"));
         Assert.Equal("Vel: 0", text("speedacttualtext"));
+        Assert.Equal("Decoys: 2", text("decoytext"));
         Assert.Contains("Beta</color>\n<color=#0000FF>Distance:</color>\n<color=#00FF00>2000<", text("nextnavtext"));
         Assert.Equal(1f, hudpart("afterburnergaugeimg").GetComponent<Image>().fillAmount);
         Assert.InRange(hudpart("energygaugeimg").GetComponent<Image>().fillAmount, 0.9f, 0.99f);
@@ -54,6 +55,10 @@ public class HudTests : Play
         run();
         Assert.Equal("", text("damagetext"));
         Assert.Equal("", text("commsmenutext"));
+
+        game.onDecoyEvent(press);
+        run();
+        Assert.Equal("Decoys: 1", text("decoytext"));
     }
 
     [Fact]
