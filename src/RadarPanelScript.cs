@@ -23,8 +23,7 @@ public class RadarPanelScript : MonoBehaviour
     /// </summary>
     private List<GameObject> shippips;
     /// <summary>
-    /// Upper bound on contacts drawn; shippips[x] is indexed without a bound check, so more than
-    /// this many other craft in one frame throws.
+    /// Upper bound on contacts drawn; other craft beyond this many in one frame get no pip.
     /// </summary>
     private const int numpips = 30;
 
@@ -62,8 +61,7 @@ public class RadarPanelScript : MonoBehaviour
         GameObject[] craft = ships.Concat(missiles).ToArray();
 
 
-        // Stays null if no craft has isPlayer set; the loop below then dereferences it for every
-        // other craft.
+        // Stays null if no craft has isPlayer set; the radar then shows no pips.
         GameObject player = null;
         // If several craft report isPlayer, the last one found wins.
         foreach (GameObject o in craft)
@@ -84,10 +82,15 @@ public class RadarPanelScript : MonoBehaviour
             o.SetActive(false);
         }
 
+        if (player == null)
+        {
+            return;
+        }
+
         int x = 0;
         foreach (GameObject o in craft)
         {
-            if (o != player)
+            if (o != player && x < numpips)
             {
 
                 Vector3 vector = o.transform.position - player.transform.position;
@@ -144,7 +147,7 @@ public class RadarPanelScript : MonoBehaviour
                     {
                         Color color = new Color();
                         color.r = 0;
-                        color.g = 70196f;
+                        color.g = .70196f;
                         color.b = 1f;
                         color.a = 1f;
 

@@ -447,8 +447,9 @@ public class ShipScript : MonoBehaviour {
                 if (guntype_current == FULLGUNS) {
                     can_fire = true;
                 } else {
-                    // In single-type mode, guntypes must be non-empty or this index throws.
-                    can_fire = weapscript.weaponname == guntypes[guntype_current];
+                    // Only gun mounts are matched against the type, so a ship without guns never
+                    // indexes its empty guntypes.
+                    can_fire = weapon.tag == "gun" && weapscript.weaponname == guntypes[guntype_current];
                 }
                 if (weapon.tag == "gun" && can_fire) {
                     // Strictly greater, so a gun can't empty the energy pool exactly. Each mount

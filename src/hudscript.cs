@@ -455,7 +455,7 @@ public class hudscript : MonoBehaviour
                 {
                     Color color = new Color();
                     color.r = 0;
-                    color.g = 70196f;
+                    color.g = .70196f;
                     color.b = 1f;
                     color.a = 1f;
 

@@ -28,5 +28,10 @@ public class RadarTests : Play
         Assert.Equal(0.7f, capship.transform.localScale.x);
 
         Assert.Single(pips, p => p.GetComponent<Image>().color.Equals(Color.yellow));
+
+        // More craft than pips: the first 30 are drawn.
+        for (int i = 0; i < 30; i++) MissionDemo.child(null, "rock", "ship");
+        run();
+        Assert.Equal(30, demo.hud.transform.Find("radar").Cast<Transform>().Count(t => t.gameObject.activeSelf));
     }
 }

@@ -27,6 +27,8 @@ public class WeaponTests : Play
     public void each_shot_pays_energy_and_guns_cycle_through_full_guns()
     {
         mission();
+        ShipScript enemy = demo.enemies[0].GetComponent<ShipScript>();
+        MissionDemo.child(demo.enemies[0], "missile mount", "mount").AddComponent<MountScript>().weapon = demo.missileprefab;
         run();
         // 100 energy at 10 a shot: the tenth shot would empty it, so it does not fire.
         for (int i = 0; i < 10; i++) game.onFireEvent(press);
@@ -39,6 +41,11 @@ public class WeaponTests : Play
         Assert.Equal("Laser", player.getCurrentGunDisplayInfo().name);
         game.onFullGunsEvent(press);
         Assert.Equal("Full Guns", player.getCurrentGunDisplayInfo().name);
+
+        // A ship with a missile mount and no guns fires nothing.
+        enemy.onFireEvent();
+        Assert.Equal(9, count("gun"));
+        Assert.Equal(0, count("missile"));
     }
 
     [Fact]
