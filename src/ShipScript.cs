@@ -549,27 +549,24 @@ public class ShipScript : MonoBehaviour {
 
     void FixedUpdateOriginalSetAngVelocities() {
         Rigidbody myrigidbody = GetComponent<Rigidbody>();
-        // The constant is pi/180, so roll, pitch, yaw and angular_acceleration are given in
-        // degrees and turned into radians.
-        float roll_deg = 0.01745329251f * roll;
-        float pitch_deg = 0.01745329251f * pitch;
-        float yaw_deg = 0.01745329251f * yaw;
-        float ang_accel = 0.01745329251f * angular_acceleration;
+        // Roll, pitch, yaw and angular_acceleration are given in degrees and turned into radians.
+        float roll_rad = Mathf.Deg2Rad * roll;
+        float pitch_rad = Mathf.Deg2Rad * pitch;
+        float yaw_rad = Mathf.Deg2Rad * yaw;
+        float ang_accel = Mathf.Deg2Rad * angular_acceleration;
 
         Vector3 ang_vel = myrigidbody.angularVelocity;
         float current_rotation_z = Vector3.Dot(ang_vel, this.transform.forward);
-        float current_rotation_x = Vector3.Dot(ang_vel, this.transform.up);
-        float current_rotation_y = Vector3.Dot(ang_vel, this.transform.right);
+        float current_rotation_y = Vector3.Dot(ang_vel, this.transform.up);
+        float current_rotation_x = Vector3.Dot(ang_vel, this.transform.right);
 
-        float desired_rotation_z = roll_deg * roll_input;
-        float desired_rotation_x = pitch_deg * steering_input.y;
-        float desired_rotation_y = yaw_deg * steering_input.x;
+        float desired_rotation_z = roll_rad * roll_input;
+        float desired_rotation_x = pitch_rad * steering_input.y;
+        float desired_rotation_y = yaw_rad * steering_input.x;
 
         float adjusted_rotation_z = adjustDesiredAngVelocity(desired_rotation_z, current_rotation_z, ang_accel);
-        // Pitch is compared with spin about right and yaw with spin about up, matching their use
-        // below despite the x/y names.
-        float adjusted_rotation_x = adjustDesiredAngVelocity(desired_rotation_x, current_rotation_y, ang_accel);
-        float adjusted_rotation_y = adjustDesiredAngVelocity(desired_rotation_y, current_rotation_x, ang_accel);
+        float adjusted_rotation_x = adjustDesiredAngVelocity(desired_rotation_x, current_rotation_x, ang_accel);
+        float adjusted_rotation_y = adjustDesiredAngVelocity(desired_rotation_y, current_rotation_y, ang_accel);
 
         myrigidbody.angularVelocity = transform.right * adjusted_rotation_x + transform.up * adjusted_rotation_y + transform.forward * adjusted_rotation_z;
 
