@@ -141,7 +141,7 @@ public class RadarPanelScript : MonoBehaviour
                 {
                     if (shipscript.alignment == Alignment.ALIGN_NEUTRAL)
                     {
-                        ((Image)shippip.GetComponent<Image>()).color = Color.grey;
+                        shippip.GetComponent<Image>().color = Color.grey;
                     }
                     if (shipscript.alignment == Alignment.ALIGN_FRIENDLY)
                     {
@@ -154,21 +154,21 @@ public class RadarPanelScript : MonoBehaviour
                         // Friendly capital ships get a separate colour from friendly fighters.
                         if (shipscript.isCapShip)
                         {
-                            ((Image)shippip.GetComponent<Image>()).color = color;
+                            shippip.GetComponent<Image>().color = color;
                         }
                         else
                         {
-                            ((Image)shippip.GetComponent<Image>()).color = Color.blue;
+                            shippip.GetComponent<Image>().color = Color.blue;
                         }
                     }
                     if (shipscript.alignment == Alignment.ALIGN_ENEMY)
                     {
-                        ((Image)shippip.GetComponent<Image>()).color = Color.red;
+                        shippip.GetComponent<Image>().color = Color.red;
                     }
                 }
                 else
                 {
-                    ((Image)shippip.GetComponent<Image>()).color = Color.yellow;
+                    shippip.GetComponent<Image>().color = Color.yellow;
 
                 }
 

@@ -120,7 +120,7 @@ public class ShipScript : MonoBehaviour {
     /// Divides by energy_max, so a zero energy_max gives NaN or infinity instead of a percentage.
     /// </summary>
     public float getEnergyPercent() {
-        return ((float)(this.current_energy)) / energy_max;
+        return this.current_energy / energy_max;
     }
 
     public GameObject getTarget() {
@@ -170,10 +170,9 @@ public class ShipScript : MonoBehaviour {
             if (obj.tag == "shield") {
                 shieldgameobject = obj;
             } else if (obj.tag == "cockpit") {
-                GameObject cockpit = obj;
                 // The cockpit mesh is taken as the first child of the cockpit object, which must
                 // have at least one child.
-                mycockpitmesh = cockpit.transform.GetChild(0).gameObject;
+                mycockpitmesh = obj.transform.GetChild(0).gameObject;
             } else if (obj.tag == "mount") {
                 // Every mount must have a weapon whose tag is "missile" or "gun". Other tags are
                 // skipped, and a missing weapon throws.
@@ -298,17 +297,17 @@ public class ShipScript : MonoBehaviour {
         ShipHealthPercentages temp;
         // Divides each side by its maximum, so a zero maximum gives NaN or infinity on the
         // display.
-        temp.armorfront = ((float)front_armor_current) / ((float)front_armor_max);
-        temp.armorrear = ((float)rear_armor_current) / ((float)rear_armor_max);
-        temp.armorleft = ((float)left_armor_current) / ((float)left_armor_max);
-        temp.armorright = ((float)right_armor_current) / ((float)right_armor_max);
-        temp.shieldfront = ((float)front_shield_current) / front_shield_max;
-        temp.shieldrear = ((float)rear_shield_current) / rear_shield_max;
+        temp.armorfront = (float)front_armor_current / front_armor_max;
+        temp.armorrear = (float)rear_armor_current / rear_armor_max;
+        temp.armorleft = (float)left_armor_current / left_armor_max;
+        temp.armorright = (float)right_armor_current / right_armor_max;
+        temp.shieldfront = front_shield_current / front_shield_max;
+        temp.shieldrear = rear_shield_current / rear_shield_max;
         return temp;
     }
 
     public float getCorePercentage() {
-        return ((float)core_current) / ((float)core_max);
+        return (float)core_current / core_max;
     }
 
     public void applydamange(Vector3 location, int damageamonunt, GameObject firedby) {
@@ -409,7 +408,7 @@ public class ShipScript : MonoBehaviour {
         Rigidbody rigidbody = weapon.GetComponent<Rigidbody>();
 
         rigidbody.velocity = rigidbody.transform.forward * 40f;
-        rigidbody.angularVelocity = new Vector3(0, 0, 0);
+        rigidbody.angularVelocity = Vector3.zero;
 
         Collider weaponcollider = weapon.GetComponent<Collider>();
         Collider mycollider = this.GetComponent<Collider>();

@@ -33,7 +33,7 @@ public class TestScript : MonoBehaviour
                 
                 Rigidbody rb = bullet.GetComponent<Rigidbody>();
                 rb.velocity = rb.transform.forward*40;
-                rb.angularVelocity = new Vector3(0, 0, 0);
+                rb.angularVelocity = Vector3.zero;
                 // Stops the new shot from colliding with the ship that fired it.
                 Physics.IgnoreCollision(bullet.GetComponent<Collider>(), GetComponent<Collider>());
                 Debug.Log("spawning weapon " + n);

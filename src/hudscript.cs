@@ -126,9 +126,7 @@ public class hudscript : MonoBehaviour
 
         show_damage_menu = false;
 
-        // The local shadows the field, so the field is assigned explicitly on the next line.
-        GameObject videoobject = transform.Find("Video Player").gameObject;
-        this.videoobject = videoobject;
+        videoobject = transform.Find("Video Player").gameObject;
         videoplayer = videoobject.GetComponent<VideoPlayer>();
 
 

@@ -36,7 +36,7 @@ public class shiptargetpanelcript : MonoBehaviour
         GameObject shieldfrontimageobject = transform.Find("shieldtop").gameObject;
         GameObject shieldfrearimageobject = transform.Find("shieldbottom").gameObject;
 
-        shipimageimage = ((Image)o.GetComponent<Image>());
+        shipimageimage = o.GetComponent<Image>();
         armortopimage = armortopimageobject.GetComponent<Image>();
         armorleftimage = armorleftimageobject.GetComponent<Image>();
         armorrightimage = armorrightimageobject.GetComponent<Image>();
