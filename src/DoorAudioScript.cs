@@ -12,7 +12,7 @@ public class DoorAudioScript : MonoBehaviour {
     /// <summary>
     /// Plays for any collider entering the trigger, not just the player.
     /// </summary>
-    private void OnTriggerEnter(Collider gameObject) {
+    private void OnTriggerEnter(Collider other) {
         audio.Play();
     }
 }

@@ -136,8 +136,8 @@ public class hudscript : MonoBehaviour
         GameObject commsmenutextobject = transform.Find("commsmenutext").gameObject;
         comm_menutext = commsmenutextobject.GetComponent<TextMeshProUGUI>();
 
-        GameObject commsmenprojobject = transform.Find("commstext").gameObject;
-        comm_text = commsmenprojobject.GetComponent<TextMeshProUGUI>();
+        GameObject commstextobject = transform.Find("commstext").gameObject;
+        comm_text = commstextobject.GetComponent<TextMeshProUGUI>();
         comm_text.text = "";
 
         GameObject missionobject = GameObject.FindGameObjectWithTag("Mission");
@@ -173,8 +173,8 @@ public class hudscript : MonoBehaviour
         playershippanel = transform.Find("playershippanel").gameObject;
 
 
-        GameObject engengaugeobject = transform.Find("energygaugeimg").gameObject;
-        energygaugeimage = engengaugeobject.GetComponent<Image>();
+        GameObject energygaugeobject = transform.Find("energygaugeimg").gameObject;
+        energygaugeimage = energygaugeobject.GetComponent<Image>();
 
 
         GameObject afterburngaugeobject = transform.Find("afterburnergaugeimg").gameObject;

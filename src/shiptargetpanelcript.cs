@@ -16,7 +16,7 @@ public class shiptargetpanelcript : MonoBehaviour
     Image armorrightimage;
 
     Image shieldfrontimage;
-    Image shieldfrearimage;
+    Image shieldrearimage;
 
     public Color damage_heavy_color;
     public Color damage_medium_color;
@@ -34,7 +34,7 @@ public class shiptargetpanelcript : MonoBehaviour
 
         // Front shield is the child named shieldtop and rear shield the one named shieldbottom.
         GameObject shieldfrontimageobject = transform.Find("shieldtop").gameObject;
-        GameObject shieldfrearimageobject = transform.Find("shieldbottom").gameObject;
+        GameObject shieldrearimageobject = transform.Find("shieldbottom").gameObject;
 
         shipimageimage = o.GetComponent<Image>();
         armortopimage = armortopimageobject.GetComponent<Image>();
@@ -42,7 +42,7 @@ public class shiptargetpanelcript : MonoBehaviour
         armorrightimage = armorrightimageobject.GetComponent<Image>();
         armorrearimage = armorrearimageobject.GetComponent<Image>();
         shieldfrontimage = shieldfrontimageobject.GetComponent<Image>();
-        shieldfrearimage = shieldfrearimageobject.GetComponent<Image>();
+        shieldrearimage = shieldrearimageobject.GetComponent<Image>();
     }
 
     // Update is called once per frame
@@ -64,7 +64,7 @@ public class shiptargetpanelcript : MonoBehaviour
         armorleftimage.fillAmount = armorleftpercent;
         armorrightimage.fillAmount = armorrightpercent;
         shieldfrontimage.fillAmount = shieldfrontpercent;
-        shieldfrearimage.fillAmount = shieldrearpercent;
+        shieldrearimage.fillAmount = shieldrearpercent;
 
         // Below 0.25 hull shows heavy damage, 0.25 up to 0.5 medium, and 0.5 or more light.
         if (hull_percentage < 0.25f)
