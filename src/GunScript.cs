@@ -30,7 +30,7 @@ public class GunScript : MonoBehaviour {
         if (collide.tag == "ship") {
             ShipScript ship = collide.GetComponent<ShipScript>();
             int damage = GetComponent<WeaponScript>().damage;
-            ship.applydamange(collision.contacts[0].point, damage, GetComponent<WeaponScript>().getFiredBy());
+            ship.applydamage(collision.contacts[0].point, damage, GetComponent<WeaponScript>().getFiredBy());
         }
 
         Destroy(gameObject);

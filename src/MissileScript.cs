@@ -33,7 +33,7 @@ public class MissileScript : MonoBehaviour {
         if (collide.tag == "ship") {
             ShipScript ship = collide.GetComponent<ShipScript>();
             int damage = GetComponent<WeaponScript>().damage;
-            ship.applydamange(collision.contacts[0].point, damage, GetComponent<WeaponScript>().getFiredBy());
+            ship.applydamage(collision.contacts[0].point, damage, GetComponent<WeaponScript>().getFiredBy());
 
             GameObject temp = GameObject.Instantiate(explosion);
             temp.transform.position = transform.position;

@@ -219,8 +219,8 @@ public class ShipScript : MonoBehaviour {
     }
 
     // Applies the damage and returns the amount of damage that exceed shields
-    int applyDamageToShields(Vector3 unitvector_damange, int damageamount) {
-        float dot = Vector3.Dot(unitvector_damange, this.transform.forward);
+    int applyDamageToShields(Vector3 unitvector_damage, int damageamount) {
+        float dot = Vector3.Dot(unitvector_damage, this.transform.forward);
         float damage_left = 0;
         if (dot > 0) {
             front_shield_current -= damageamount;
@@ -244,7 +244,7 @@ public class ShipScript : MonoBehaviour {
     /// Returns how far damage went below zero core. Zero means the core held, even when it reached
     /// exactly 0.
     /// </summary>
-    int applyDamageToCore(Vector3 unitvector_damange, int damageamount) {
+    int applyDamageToCore(Vector3 unitvector_damage, int damageamount) {
         int damage_left = 0;
         core_current -= damageamount;
         if (core_current < 0) {
@@ -254,9 +254,9 @@ public class ShipScript : MonoBehaviour {
         return damage_left;
     }
 
-    int applyDamageToArmor(Vector3 unitvector_damange, int damageamount) {
-        float dot = Vector3.Dot(unitvector_damange, this.transform.forward);
-        float right_dot = Vector3.Dot(unitvector_damange, this.transform.right);
+    int applyDamageToArmor(Vector3 unitvector_damage, int damageamount) {
+        float dot = Vector3.Dot(unitvector_damage, this.transform.forward);
+        float right_dot = Vector3.Dot(unitvector_damage, this.transform.right);
 
         int damage_left = 0;
         // The armour face is picked by the larger axis component. For example, forward 0.3 and
@@ -310,7 +310,7 @@ public class ShipScript : MonoBehaviour {
         return (float)core_current / core_max;
     }
 
-    public void applydamange(Vector3 location, int damageamonunt, GameObject firedby) {
+    public void applydamage(Vector3 location, int damageamount, GameObject firedby) {
         // Friendly fire needs firedby to carry a ShipScript, and commqueue must have been found at
         // Start.
         if (alignment == Alignment.ALIGN_FRIENDLY && firedby != null && firedby.GetComponent<ShipScript>().isPlayer) {
@@ -321,21 +321,21 @@ public class ShipScript : MonoBehaviour {
         }
 
         // The hit direction is measured from the ship centre to the contact point.
-        Vector3 unitvector_damange = location - this.transform.position;
-        unitvector_damange.Normalize();
-        int damagelefttoarmor = applyDamageToShields(unitvector_damange, damageamonunt);
+        Vector3 unitvector_damage = location - this.transform.position;
+        unitvector_damage.Normalize();
+        int damagelefttoarmor = applyDamageToShields(unitvector_damage, damageamount);
 
         // Only what the shield did not absorb reaches the armour, and only what the armour did not
         // absorb reaches the core.
         if (damagelefttoarmor > 0) {
-            int damagelefttocore = applyDamageToArmor(unitvector_damange, damagelefttoarmor);
+            int damagelefttocore = applyDamageToArmor(unitvector_damage, damagelefttoarmor);
             AudioSource.PlayClipAtPoint(armorsound, this.transform.position);
 
             // Damage applied to core
             if (damagelefttocore > 0) {
                 // Destruction needs the core driven below zero. Landing on exactly 0 leaves the
                 // ship alive.
-                if (applyDamageToCore(unitvector_damange, damagelefttocore) > 0) {
+                if (applyDamageToCore(unitvector_damage, damagelefttocore) > 0) {
                     doSelfDestruction(firedby, this.force_eject);
                 }
             }

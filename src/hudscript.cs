@@ -10,8 +10,8 @@ using UnityEngine.Video;
 public class hudscript : MonoBehaviour
 {
     GameObject videoobject;
-    GameObject videoobackground;
-    GameObject videootextobject;
+    GameObject videobackground;
+    GameObject videotextobject;
 
     GameObject video_decor_left;
     GameObject video_decor_right;
@@ -79,8 +79,8 @@ public class hudscript : MonoBehaviour
             videoobject.SetActive(true);
             video_decor_left.SetActive(true);
             video_decor_right.SetActive(true);
-            videoobackground.SetActive(true);
-            videootextobject.SetActive(true);
+            videobackground.SetActive(true);
+            videotextobject.SetActive(true);
 
             videoplayer.clip = newcommline.video;
             videoplayer.frame = 0;
@@ -93,8 +93,8 @@ public class hudscript : MonoBehaviour
             videoobject.SetActive(false);
             video_decor_left.SetActive(false);
             video_decor_right.SetActive(false);
-            videoobackground.SetActive(false);
-            videootextobject.SetActive(false);
+            videobackground.SetActive(false);
+            videotextobject.SetActive(false);
         }
     }
 
@@ -120,9 +120,9 @@ public class hudscript : MonoBehaviour
         // child needs the string changed too.
         video_decor_left = transform.Find("videoleftimage").gameObject;
         video_decor_right = transform.Find("videorightimage").gameObject;
-        videoobackground = transform.Find("videoframe").gameObject;
-        videootextobject = transform.Find("videotext").gameObject;
-        video_text = videootextobject.GetComponent<TextMeshProUGUI>();
+        videobackground = transform.Find("videoframe").gameObject;
+        videotextobject = transform.Find("videotext").gameObject;
+        video_text = videotextobject.GetComponent<TextMeshProUGUI>();
 
         show_damage_menu = false;
 
@@ -208,8 +208,8 @@ public class hudscript : MonoBehaviour
         videoobject.SetActive(false);
         video_decor_left.SetActive(false);
         video_decor_right.SetActive(false);
-        videoobackground.SetActive(false);
-        videootextobject.SetActive(false);
+        videobackground.SetActive(false);
+        videotextobject.SetActive(false);
     }
 
     /// <summary>
@@ -300,7 +300,7 @@ public class hudscript : MonoBehaviour
         int dist2 = (int)vect.magnitude;
         nextnav_text.text = "<color=#0000FF>Nav Selected:</color>\n<color=#00FF00>" + navinfo.navname + "</color>\n<color=#0000FF>Distance:</color>\n<color=#00FF00>" + dist2.ToString() + "</color>";
 
-        updateNexNavPositionIcon();
+        updateNextNavPositionIcon();
 
         autopilotimage.SetActive(mission.canAutoPilot());
 
@@ -338,7 +338,7 @@ public class hudscript : MonoBehaviour
     /// The nav marker is shown only when the nav point is in front of the main camera; behind it
     /// the projected position would be mirrored.
     /// </summary>
-    private void updateNexNavPositionIcon()
+    private void updateNextNavPositionIcon()
     {
         Vector3 navposition = mission.getNextNavInfo().navposition;
 
@@ -537,15 +537,15 @@ public class hudscript : MonoBehaviour
             // The video frame colour follows the speaker's side even when there is no caption.
             if (commline.alignment == Alignment.ALIGN_ENEMY)
             {
-                videoobackground.GetComponent<RawImage>().color = Color.red;
+                videobackground.GetComponent<RawImage>().color = Color.red;
             }
             if (commline.alignment == Alignment.ALIGN_FRIENDLY)
             {
-                videoobackground.GetComponent<RawImage>().color = Color.blue;
+                videobackground.GetComponent<RawImage>().color = Color.blue;
             }
             if (commline.alignment == Alignment.ALIGN_NEUTRAL)
             {
-                videoobackground.GetComponent<RawImage>().color = Color.gray;
+                videobackground.GetComponent<RawImage>().color = Color.gray;
             }
         }
 

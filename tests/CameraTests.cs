@@ -47,7 +47,7 @@ public class CameraTests : Play
         mission();
         run();
         game.onNextTargetEvent(press);
-        demo.enemies[0].GetComponent<ShipScript>().applydamange(demo.enemies[0].transform.position, 100, demo.player);
+        demo.enemies[0].GetComponent<ShipScript>().applydamage(demo.enemies[0].transform.position, 100, demo.player);
         run(0.1f);
         game.onAutopilotEvent(press);
         run();

@@ -19,7 +19,7 @@ public class CommTests : Play
         Assert.True(hudpart("Video Player").GetComponent<VideoPlayer>().isPlaying);
         Assert.Equal(Color.blue, hudpart("videoframe").GetComponent<RawImage>().color);
 
-        demo.enemies[0].GetComponent<ShipScript>().applydamange(demo.enemies[0].transform.position, 100, demo.player);
+        demo.enemies[0].GetComponent<ShipScript>().applydamage(demo.enemies[0].transform.position, 100, demo.player);
         Assert.Equal(demo.musicmanager.GetComponent<MusicManagerScript>().playergotkillmusic, demo.musicmanager.GetComponent<AudioSource>().clip);
         run(0.5f);
         Assert.Contains("Spirit", text("commstext"));

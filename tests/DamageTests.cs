@@ -8,7 +8,7 @@ public class DamageTests : Play
 
     void hit(Vector3 direction, int damage, GameObject firedby = null)
     {
-        enemy.applydamange(at + direction * 5, damage, firedby);
+        enemy.applydamage(at + direction * 5, damage, firedby);
     }
 
     void setup()

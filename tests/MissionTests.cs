@@ -4,7 +4,7 @@ using Xunit;
 
 public class MissionTests : Play
 {
-    void kill(GameObject ship) => ship.GetComponent<ShipScript>().applydamange(ship.transform.position, 100, demo.player);
+    void kill(GameObject ship) => ship.GetComponent<ShipScript>().applydamage(ship.transform.position, 100, demo.player);
 
     [Fact]
     public void waves_progress_autopilot_moves_the_wing_and_the_landing_zone_ends_the_mission()

@@ -12,7 +12,7 @@ public class MusicTests : Play
         run();
         Assert.Equal(music.combatmusic, source.clip);
 
-        demo.enemies[0].GetComponent<ShipScript>().applydamange(demo.enemies[0].transform.position, 100, demo.player);
+        demo.enemies[0].GetComponent<ShipScript>().applydamage(demo.enemies[0].transform.position, 100, demo.player);
         run(2.9f);
         Assert.Equal(music.playergotkillmusic, source.clip);
         run(0.2f);
@@ -20,7 +20,7 @@ public class MusicTests : Play
 
         game.onAutopilotEvent(press);
         run();
-        demo.enemies[1].GetComponent<ShipScript>().applydamange(demo.enemies[1].transform.position, 100, demo.player);
+        demo.enemies[1].GetComponent<ShipScript>().applydamage(demo.enemies[1].transform.position, 100, demo.player);
         run(0.1f);
         Assert.Equal(music.playergotkillmusic, source.clip);
         run(3);
